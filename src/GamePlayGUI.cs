@@ -223,7 +223,7 @@ public class GamePlayGUI : MonoBehaviour, IDragHandler
                
 
         // set skyboxe, ambience and lights per Day/Night mode      
-        if (AppLevelData.DayNight_Mode == AppLevelData.DayNightMode.MOONSHINE)
+        if (AppLevelData.DayNight_Mode == AppLevelData.DayNightMode.NIGHT)
         {
             RenderSettings.fog = false;
             RenderSettings.skybox = MoonShineSkybox;

@@ -63,8 +63,7 @@ public class Winch : MonoBehaviour
 				}
 			}
 		}
-		// touchPosition stays set until DestroyAnchor clears it, so after a Jump release the same
-		// point is raycast again.
+		// touchPosition stays set until DestroyAnchor or a Jump release clears it.
 		if(touchPosition != Vector2.zero && !anchor){
 			//build anchor
 			Camera[] cams = Camera.allCameras;
@@ -173,6 +172,7 @@ public class Winch : MonoBehaviour
 			
 			if(Input.GetButtonDown("Jump")){
 				Debug.Log("break");
+				touchPosition = Vector2.zero;
 				anchorAssignd = false;
 				Destroy (anchor.gameObject);
 				posLst = new Vector3[1000];
