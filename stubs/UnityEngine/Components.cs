@@ -39,9 +39,9 @@ namespace UnityEngine
 		public static float volume { get; set; } = 1;
 	}
 
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+	public enum WrapMode { Once = 1, Loop = 2 }
+	public enum QueueMode { CompleteOthers = 0 }
+	public enum PlayMode { StopAll = 4 }
 
 	public class Animation : Behaviour
 	{
@@ -69,12 +69,9 @@ namespace UnityEngine
 		static string Name(int hash) => names.TryGetValue(hash, out string n) ? n : hash.ToString();
 		public void SetBool(string name, bool value) => parameters[name] = value;
 		public void SetBool(int id, bool value) => SetBool(Name(id), value);
-		public void SetInteger(string name, int value) => parameters[name] = value;
-		public void SetInteger(int id, int value) => SetInteger(Name(id), value);
+		public void SetInteger(int id, int value) => parameters[Name(id)] = value;
 		public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
-		public bool GetBool(int id) => GetBool(Name(id));
 		public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
-		public int GetInteger(int id) => GetInteger(Name(id));
 	}
 
 	public class Terrain : Behaviour

@@ -76,7 +76,7 @@ namespace UnityEngine.EventSystems
 		void OnDrag(PointerEventData eventData);
 	}
 
-	public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag }
+	public enum EventTriggerType { PointerDown = 2, PointerUp = 3 }
 
 	public class EventTrigger : Behaviour
 	{
