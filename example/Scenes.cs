@@ -40,9 +40,9 @@ namespace Example
 			return box;
 		}
 
-		static RectTransform Rect(string name, GameObject parent, float x, float y, float width, float height, params Type[] types)
+		static RectTransform Rect(string name, GameObject parent, float x, float y, float width, float height, Type component)
 		{
-			RectTransform rect = (RectTransform)Make(name, parent, types).transform;
+			RectTransform rect = (RectTransform)Make(name, parent, typeof(RectTransform), component).transform;
 			rect.position = new Vector3(x, y, 0);
 			rect.rect = new Rect(-width / 2, -height / 2, width, height);
 			return rect;
@@ -108,7 +108,7 @@ namespace Example
 				Make(pedal, hud, typeof(Image), typeof(EventTrigger));
 			Toggle handBrake = Toggle("HandBrakeTgl", hud, false, play.OnHandBrakeValueChanged);
 			Add<Image>("HandBrakeCheckmark", handBrake.gameObject);
-			Rect("WinchTgl", hud, 1800, 100, 120, 80, typeof(RectTransform), typeof(Toggle));
+			Rect("WinchTgl", hud, 1800, 100, 120, 80, typeof(Toggle));
 			Group(Toggle("1stGearTgl", hud, true, play.OnToggleValueChanged), Toggle("2ndGearTgl", hud, false, play.OnToggleValueChanged),
 				Toggle("3rdGearTgl", hud, false, play.OnToggleValueChanged), Toggle("RevGearTgl", hud, false, play.OnToggleValueChanged));
 			Group(Toggle("2wdGearTgl", hud, false, play.OnToggleValueChanged), Toggle("4wdGearTgl", hud, true, play.OnToggleValueChanged));
@@ -118,10 +118,10 @@ namespace Example
 			play.CameraInfoAnimator = Add<Animator>("CameraInfo", hud);
 			play.CameraNoText = Add<Text>("CameraNoTxt", play.CameraInfoAnimator.gameObject);
 			play.CameraNameText = Add<Text>("CameraNameTxt", play.CameraInfoAnimator.gameObject);
-			RectTransform map = Rect("MiniMap", hud, 1800, 900, 200, 200, typeof(RectTransform), typeof(MiniMapUIScript));
+			RectTransform map = Rect("MiniMap", hud, 1800, 900, 200, 200, typeof(MiniMapUIScript));
 			MiniMapUIScript miniMap = map.GetComponent<MiniMapUIScript>();
 			miniMap.miniMap = map;
-			miniMap.playerIcon = Rect("PlayerIcon", map.gameObject, 1800, 900, 10, 10, typeof(RectTransform), typeof(Image));
+			miniMap.playerIcon = Rect("PlayerIcon", map.gameObject, 1800, 900, 10, 10, typeof(Image));
 			miniMap.Map_Direction = level % 2 == 0 ? Map_Directions.DOWN : Map_Directions.UP;
 			Image[] targetIcons = { Add<Image>("TargetIcon1", hud), Add<Image>("TargetIcon2", hud) };
 
