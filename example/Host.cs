@@ -162,7 +162,7 @@ namespace Example
 			return car ? car.GetComponent<PlayerCarScript>() : throw new Refusal("no vehicle in the scene");
 		}
 
-		static GamePlayGUI Gui() => (GamePlayGUI)EngineLoop.SceneObjects.Select(o => o.GetComponent(typeof(GamePlayGUI))).FirstOrDefault(c => c) ?? throw new Refusal("no GamePlayGUI in the scene");
+		static GamePlayGUI Gui() => EngineLoop.SceneObjects.Select(o => o.GetComponent<GamePlayGUI>()).FirstOrDefault(c => c) ?? throw new Refusal("no GamePlayGUI in the scene");
 
 		void Show(GameObject o)
 		{
