@@ -186,6 +186,7 @@ namespace Example
 				output.WriteLine($"{f.DeclaringType.Name}.{f.Name}={Format(f.GetValue(null))}");
 			output.WriteLine($"Time.timeScale={Format(Time.timeScale)} Time.timeSinceLevelLoad={Format(Time.timeSinceLevelLoad)}");
 			output.WriteLine($"loaded level {Application.loadedLevel} ({Application.loadedLevelName})");
+			output.WriteLine($"RenderSettings.skybox={Format(RenderSettings.skybox)} RenderSettings.fog={RenderSettings.fog} RenderSettings.ambientLight={Format(RenderSettings.ambientLight)} AudioListener.volume={Format(AudioListener.volume)}");
 			foreach (var entry in PlayerPrefs.Entries)
 				output.WriteLine($"PlayerPrefs {entry.Key}={Format(entry.Value)}");
 		}

@@ -149,10 +149,9 @@ public class PlayerCarScript : MonoBehaviour
         else
             yAxis = PowerInput;
 
-        // The vertical-axis test is true whenever that axis is not negative, so this branch runs
-        // in most frames. PitchUpTimer grows by 1.5 per second, so the pitch reaches targetPitch
-        // in about 0.67 s.
-        if (yAxis > 0 || yAxis < 0 || Input.GetAxis("Vertical") > 0 || Input.GetAxis("Vertical") >= 0)
+        // The pitch rises while either input is non-zero. PitchUpTimer grows by 1.5 per second,
+        // so the pitch reaches targetPitch in about 0.67 s.
+        if (yAxis > 0 || yAxis < 0 || Input.GetAxis("Vertical") > 0 || Input.GetAxis("Vertical") < 0)
         {
             GetComponent<AudioSource>().pitch = Mathf.Lerp(CurrentPitch, targetPitch, PitchUpTimer);
             PitchUpTimer += Time.deltaTime * 1.5f;

@@ -143,10 +143,10 @@ public class Winch : MonoBehaviour
 			int nodeNr;
 			float nodeDistance;
 			Vector3 nodeDir;
-			// With more than two path points, pull toward posLst[2]; otherwise pull straight at
-			// the anchor.
-			if (arrSize > 2) {
-				nodeNr = 2;
+			// With a bend, pull toward the rope's next point, posLst[1]; otherwise pull straight
+			// at the anchor.
+			if (arrSize > 1) {
+				nodeNr = 1;
 				nodeDistance = Vector3.Distance (transform.position, posLst [nodeNr]);
 				nodeDir = (posLst [nodeNr] - transform.position).normalized;
 			}

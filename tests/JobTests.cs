@@ -37,6 +37,8 @@ public class JobTests : Play
 		Run("click HelpScreen", "frames 10");
 		Assert.Equal(1, Time.timeScale);
 		Assert.Equal("Time 7:39", Get<Text>("TimerTxt").text);
+		Run("set DayNight_Mode DAY", "load 1", "frames 1");
+		Assert.True(RenderSettings.fog);
 	}
 
 	[Fact]
@@ -123,6 +125,8 @@ public class JobTests : Play
 		Assert.Equal(1, GamePlayGUI.CurrentPwrGear);
 		Assert.Equal(0, Car.FrontLeftWheel.motorTorque);
 		Assert.Equal(600, Car.RearRightWheel.motorTorque);
+		Run("up AcceleratorImg", "frames 100");
+		Assert.Equal(0.8f, Car.audio.pitch, 3);
 	}
 
 	[Fact]

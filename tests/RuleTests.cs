@@ -156,6 +156,10 @@ public class RuleTests : Play
 		Assert.Equal(3, rope.Length);
 		Assert.Equal(999, rope[1].z, 3);
 		Assert.Equal(new Vector3(1020, 0.25f, 1003), rope[2]);
+		Run("velocity 0 0 0", "down AcceleratorImg", "frames 1");
+		Vector3 towardBend = (rope[1] - rope[0]).normalized;
+		Assert.Equal(towardBend.y, Car.rigidbody.velocity.normalized.y, 3);
+		Assert.Equal(towardBend.z, Car.rigidbody.velocity.normalized.z, 3);
 	}
 
 	[Fact]

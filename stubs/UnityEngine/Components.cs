@@ -84,11 +84,19 @@ namespace UnityEngine
 	public class Material : Object { }
 	public class Sprite : Object { }
 
+	/// <summary>The loaded scene's lighting; each load brings the scene's own: fog on, no skybox, no ambient light.</summary>
 	public static class RenderSettings
 	{
 		public static bool fog { get; set; } = true;
 		public static Material skybox { get; set; }
 		public static Color ambientLight { get; set; }
+
+		internal static void Load()
+		{
+			fog = true;
+			skybox = null;
+			ambientLight = default;
+		}
 	}
 
 	/// <summary>Keeps its vertices; a position past the vertex count is ignored.</summary>
