@@ -409,7 +409,7 @@ public class GamePlayGUI : MonoBehaviour, IDragHandler
             case GameState.PLAY:
 
                 //for display
-                int SpeedRounded = (int)Mathf.Abs(Mathf.Round((mtransform.rigidbody.velocity.magnitude * 2.2f)));
+                int SpeedRounded = (int)Mathf.Abs(Mathf.Round((mtransform.rigidbody.velocity.magnitude * 3.6f)));
 
                 //quick fix        
                 if (mtransform.rigidbody.isKinematic == true)

@@ -38,13 +38,14 @@ public class GoatScript : MonoBehaviour {
 		case AnimStates.REST:
 			if (distFromCar > 40 ) {
 				if (played ) {
+					played = false;
 					animation.wrapMode = WrapMode.Once;
 					animation.Play("Lie Down");
 					animation.PlayQueued("Rest", QueueMode.CompleteOthers, PlayMode.StopAll);
 				}
 			}
-			// Standing up happens once per approach: played stays true until the car passes 50
-			// units away.
+			// Standing up happens once per approach: played stays true until the goat lies down
+			// again or the car passes 50 units away.
 			if (distFromCar < 30 ) {
 				if (!(played )) {
 					played = true;

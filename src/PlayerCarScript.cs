@@ -54,8 +54,8 @@ public class PlayerCarScript : MonoBehaviour
 
     void Awake()
     {
-        // Lets rendering run well above the default rate. Update applies the Hummer H2 force and
-        // the pitch ramp per rendered frame.
+        // Lets rendering run well above the default rate. Update applies the pitch ramp per
+        // rendered frame.
         Application.targetFrameRate = 300;
 
         
@@ -134,9 +134,10 @@ public class PlayerCarScript : MonoBehaviour
     void Update()
     {
 
-        // Extra downward force for this one model, applied again every rendered frame.
+        // Extra downward force for this one model, scaled by the frame's share of a physics step so
+        // that each step gets it once at any frame rate.
         if (this.transform.name.Equals("Hummer H2"))
-            GetComponent<Rigidbody>().AddRelativeForce(Vector3.up * -40000);
+            GetComponent<Rigidbody>().AddRelativeForce(Vector3.up * -40000 * Time.deltaTime / Time.fixedDeltaTime);
 
         // Drag is forced back to 1 every frame, overriding any value set in the inspector.
         GetComponent<Rigidbody>().drag = 1;

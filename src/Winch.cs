@@ -56,7 +56,7 @@ public class Winch : MonoBehaviour
 				counter++;
 				Vector2 touchPos;
 				if(counter > 0){
-					touchPos = new Vector2(Input.touches[i].position.x,Screen.height -Input.touches[i].position.y);
+					touchPos = Input.touches[i].position;
 					// Touches inside the toggle rect never place an anchor. A touch at exactly
 					// (0,0) reads as no touch.
 					if(!winchRect.Contains(touchPos))if(Input.touches[i].fingerId == Input.touchCount-1  )touchPosition = Input.touches[i].position;

@@ -46,7 +46,7 @@ public class JobTests : Play
 	{
 		Start(1);
 		Run("velocity 0 0 10", "place LandCruiser 500 1 500 10 0 80", "frames 6");
-		Assert.Equal("22 km/h", Get<Text>("SpeedoMeterTxt").text);
+		Assert.Equal("36 km/h", Get<Text>("SpeedoMeterTxt").text);
 		Assert.Equal("10°", Get<Text>("PitchTxt").text);
 		Assert.Equal("80°", Get<Text>("RollTxt").text);
 		Assert.Equal(80, Obj("RollImg").transform.eulerAngles.z, 2);
@@ -277,7 +277,9 @@ public class JobTests : Play
 		Assert.False(Obj("Winch").activeInHierarchy);
 
 		Start(1, "set Game_Mode FREESTYLE");
-		Run("toggle WinchTgl on", "frames 1", "touch 0 960 700 Began", "frames 2");
+		Run("toggle WinchTgl on", "frames 1", "touch 0 1800 100 Began", "frames 2");
+		Assert.Null(GameObject.Find("Anchor"));
+		Run("touch 0 960 700 Began", "frames 2");
 		Transform anchor = GameObject.Find("Anchor").transform;
 		Assert.Equal(0, anchor.position.y, 3);
 		Assert.InRange(anchor.position.z, 510, 530);

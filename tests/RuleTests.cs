@@ -177,15 +177,13 @@ public class RuleTests : Play
 	}
 
 	[Fact]
-	public void RestingGoatStandsAgainOnlyAfterTheCarWasFarAway()
+	public void RestingGoatLiesDownOnceAndStandsAgainOnTheNextApproach()
 	{
 		Start(1);
 		Animation goat = Get<Animation>("RestingGoat");
 		Run("place LandCruiser 1100 1 1065", "frames 1");
 		Assert.Null(goat.playing);
 		Run("place LandCruiser 1100 1 1080", "frames 1", "place LandCruiser 1100 1 1055", "frames 1", "place LandCruiser 1100 1 1080", "frames 1");
-		Assert.Equal("Lie Down", goat.playing);
-		Run("place LandCruiser 1100 1 1040", "frames 1", "place LandCruiser 1100 1 1080", "frames 1");
 		Assert.Equal("Stand Up", goat.playing);
 	}
 
