@@ -686,12 +686,11 @@ public class GamePlayGUI : MonoBehaviour, IDragHandler
 
 		// The toggle handlers fire on both switching on and switching off. Only the toggle that
 		// turns on acts, so a gear change is processed once.
-		const bool TRUE = true;
 
 		switch (tgl.name) {
 
 		case "1stGearTgl":
-			if (tgl.isOn == TRUE) {
+			if (tgl.isOn) {
 				CurrentGear = 1;
 				audio.PlayOneShot (GearSound);
                 PlayerScript.targetPitch = PowerPitch;
@@ -699,7 +698,7 @@ public class GamePlayGUI : MonoBehaviour, IDragHandler
 			break;
 
 		case "2ndGearTgl":
-			if (tgl.isOn == TRUE) {
+			if (tgl.isOn) {
 				CurrentGear = 2;
 				audio.PlayOneShot (GearSound);
                 PlayerScript.targetPitch = AccelerationPitch;
@@ -707,7 +706,7 @@ public class GamePlayGUI : MonoBehaviour, IDragHandler
 			break;
 
 		case "3rdGearTgl":
-			if (tgl.isOn == TRUE) {
+			if (tgl.isOn) {
 				CurrentGear = 3;
 				audio.PlayOneShot (GearSound);
                 PlayerScript.targetPitch = FastAccelerationPitch;
@@ -715,7 +714,7 @@ public class GamePlayGUI : MonoBehaviour, IDragHandler
 			break;
 
 		case "RevGearTgl":
-			if (tgl.isOn == TRUE) {
+			if (tgl.isOn) {
 				// Gear value 4 is reverse. It uses the same engine pitch as first gear.
 				CurrentGear = 4;
 				audio.PlayOneShot (GearSound);
@@ -724,14 +723,14 @@ public class GamePlayGUI : MonoBehaviour, IDragHandler
 			break;
 
 		case "2wdGearTgl":
-			if (tgl.isOn == TRUE) {
+			if (tgl.isOn) {
 				// CurrentPwrGear 1 stands for 2wd and 2 for 4wd.
 				CurrentPwrGear = 1;
 				audio.PlayOneShot (PowerGearSound);
 			}
 			break;
 		case "4wdGearTgl":
-			if (tgl.isOn == TRUE) {
+			if (tgl.isOn) {
 				CurrentPwrGear = 2;
 				audio.PlayOneShot (PowerGearSound);
 			}

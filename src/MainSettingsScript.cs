@@ -76,16 +76,15 @@ using UnityEngine.UI;
 		public virtual	void OnToggleValueChanged(Toggle tgl) {
 			// Only the toggle being switched on acts; the one switched off does nothing, so sounds
 			// and saves happen once per choice.
-			var x = true;
-			if (tgl.name.Equals("SteeringTgl") && tgl.isOn == x) {
+			if (tgl.name.Equals("SteeringTgl") && tgl.isOn) {
 				playAudio();
 				PlayerPrefs.SetString(AppLevelData.CONTROL_TYPE_KEY, AppLevelData.STEERING_VALUE);
 				PlayerPrefs.Save();
-			} else if (tgl.name.Equals("ArrowsTgl") && tgl.isOn == x) {
+			} else if (tgl.name.Equals("ArrowsTgl") && tgl.isOn) {
 				playAudio();
 				PlayerPrefs.SetString(AppLevelData.CONTROL_TYPE_KEY, AppLevelData.ARROWS_VALUE);
 				PlayerPrefs.Save();
-			} else if (tgl.name.Equals("AccelerometerTgl") && tgl.isOn == x) {
+			} else if (tgl.name.Equals("AccelerometerTgl") && tgl.isOn) {
 				playAudio();
 				PlayerPrefs.SetString(AppLevelData.CONTROL_TYPE_KEY, AppLevelData.ACCELEROMETER_VALUE);
 				PlayerPrefs.Save();
@@ -120,25 +119,25 @@ using UnityEngine.UI;
 				PlayerPrefs.Save();
 			}
 
-			if (tgl.name.Equals("ControlsTgl") && tgl.isOn == x) {
+			if (tgl.name.Equals("ControlsTgl") && tgl.isOn) {
 				playAudio();
 				ControlsPanel.SetActive(true);
 				GraphicsPanel.SetActive(false);
 				AudioPanel.SetActive(false);
 				DifficultyPanel.SetActive(false);
-			} else if (tgl.name.Equals("GraphicsTgl") && tgl.isOn == x) {
+			} else if (tgl.name.Equals("GraphicsTgl") && tgl.isOn) {
 				playAudio();
 				ControlsPanel.SetActive(false);
 				GraphicsPanel.SetActive(true);
 				AudioPanel.SetActive(false);
 				DifficultyPanel.SetActive(false);
-			} else if (tgl.name.Equals("AudioTgl") && tgl.isOn == x) {
+			} else if (tgl.name.Equals("AudioTgl") && tgl.isOn) {
 				playAudio();
 				ControlsPanel.SetActive(false);
 				GraphicsPanel.SetActive(false);
 				AudioPanel.SetActive(true);
 				DifficultyPanel.SetActive(false);
-			} else if (tgl.name.Equals("DifficultyTgl") && tgl.isOn == x) {
+			} else if (tgl.name.Equals("DifficultyTgl") && tgl.isOn) {
 				playAudio();
 				ControlsPanel.SetActive(false);
 				GraphicsPanel.SetActive(false);
@@ -146,12 +145,12 @@ using UnityEngine.UI;
 				DifficultyPanel.SetActive(true);
 			}
 
-			if (tgl.name.Equals("EasyTgl") && tgl.isOn == x) {
+			if (tgl.name.Equals("EasyTgl") && tgl.isOn) {
 				playAudio();
 				PlayerPrefs.SetString(AppLevelData.DIFFICULTY_MODE_KEY, AppLevelData.EASY_MODE_VALUE);
 				PlayerPrefs.Save();
 				DifficultyTxt.text = "Easy";
-			} else if (tgl.name.Equals("HardTgl") && tgl.isOn == x) {
+			} else if (tgl.name.Equals("HardTgl") && tgl.isOn) {
 				playAudio();
 				PlayerPrefs.SetString(AppLevelData.DIFFICULTY_MODE_KEY, AppLevelData.HARD_MODE_VALUE);
 				PlayerPrefs.Save();

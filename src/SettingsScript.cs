@@ -51,18 +51,17 @@ public class SettingsScript : MonoBehaviour {
 	/// change writes nothing. The tree, grass and dust toggles act on both states.
 	/// </summary>
 	public virtual void OnToggleValueChanged(Toggle tgl) {
-		bool cond = true;
-		if (tgl.name.Equals ("SteeringTgl") && tgl.isOn == cond) {
+		if (tgl.name.Equals ("SteeringTgl") && tgl.isOn) {
 			GamePlayGUI.Audio.PlayOneShot (TickSound);
 			PlayerPrefs.SetString (AppLevelData.CONTROL_TYPE_KEY, AppLevelData.STEERING_VALUE);
 			PlayerPrefs.Save ();
 			GamePlayGUI.ControlType = AppLevelData.STEERING_VALUE;
-		} else if (tgl.name.Equals ("ArrowsTgl") && tgl.isOn == cond) {
+		} else if (tgl.name.Equals ("ArrowsTgl") && tgl.isOn) {
 			GamePlayGUI.Audio.PlayOneShot (TickSound);
 			PlayerPrefs.SetString (AppLevelData.CONTROL_TYPE_KEY, AppLevelData.ARROWS_VALUE);
 			PlayerPrefs.Save ();
 			GamePlayGUI.ControlType = AppLevelData.ARROWS_VALUE;
-		} else if (tgl.name.Equals ("AccelerometerTgl") && tgl.isOn == cond) {
+		} else if (tgl.name.Equals ("AccelerometerTgl") && tgl.isOn) {
 			GamePlayGUI.Audio.PlayOneShot (TickSound);
 			PlayerPrefs.SetString (AppLevelData.CONTROL_TYPE_KEY, AppLevelData.ACCELEROMETER_VALUE);
 			PlayerPrefs.Save ();
