@@ -359,7 +359,7 @@ public class GamePlayGUI : MonoBehaviour, IDragHandler
 
 
         //car script
-        AppData = (AppLevelData)AppLevelData.Instance;      
+        AppData = AppLevelData.Instance;      
 		PlayerScript = (PlayerCarScript)mtransform.GetComponent("PlayerCarScript");
         gameState = GameState.PLAY;
 
@@ -427,7 +427,6 @@ public class GamePlayGUI : MonoBehaviour, IDragHandler
                 }
                 else if (ControlType == AppLevelData.ACCELEROMETER_VALUE)
                 {
-                    int sensitivityFactor = 1 - (SpeedRounded / 90);                   
                     PlayerScript.xAxis = Input.acceleration.x * SteerSensitivity;
                     UISteeringImg.enabled = false;
                     UIRightArrowImg.enabled = false;

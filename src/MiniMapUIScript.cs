@@ -74,7 +74,6 @@ public class MiniMapUIScript : MonoBehaviour {
 	/// 2000-unit scene gives 100. Positions outside 0..sceneSize put the icon off the map.
 	/// </summary>
 	public virtual float GetMapPos(float pos, int mapSize, int sceneSize) {
-		var tempRes = pos * mapSize / sceneSize;
-		return tempRes;
+		return pos * mapSize / sceneSize;
 	}
 }

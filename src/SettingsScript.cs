@@ -105,28 +105,27 @@ public class SettingsScript : MonoBehaviour {
 	/// 3.7 acts as 3. Anything outside 1 to 5 changes nothing.
 	/// </summary>
 	public virtual void SetQualityValue(int val) {
-		int q = val;
-		if (q == 1) {
+		if (val == 1) {
 			PlayerPrefs.SetInt (AppLevelData.GRAPHICS_QUALITY_KEY, AppLevelData.QUALITY_LOWEST_VALUE);
 			PlayerPrefs.Save ();
 			GraphicsTxt.text = "Lowest";
 			Terrain.activeTerrain.heightmapPixelError = AppLevelData.QUALITY_LOWEST_VALUE;
-		} else if (q == 2) {
+		} else if (val == 2) {
 			PlayerPrefs.SetInt (AppLevelData.GRAPHICS_QUALITY_KEY, AppLevelData.QUALITY_LOW_VALUE);
 			PlayerPrefs.Save ();
 			GraphicsTxt.text = "Low";
 			Terrain.activeTerrain.heightmapPixelError = AppLevelData.QUALITY_LOW_VALUE;
-		} else if (q == 3) {
+		} else if (val == 3) {
 			PlayerPrefs.SetInt (AppLevelData.GRAPHICS_QUALITY_KEY, AppLevelData.QUALITY_MEDIUM_VALUE);
 			PlayerPrefs.Save ();
 			GraphicsTxt.text = "Medium";
 			Terrain.activeTerrain.heightmapPixelError = AppLevelData.QUALITY_MEDIUM_VALUE;
-		} else if (q == 4) {
+		} else if (val == 4) {
 			PlayerPrefs.SetInt (AppLevelData.GRAPHICS_QUALITY_KEY, AppLevelData.QUALITY_HIGH_VALUE);
 			PlayerPrefs.Save ();
 			GraphicsTxt.text = "High";
 			Terrain.activeTerrain.heightmapPixelError = AppLevelData.QUALITY_HIGH_VALUE;
-		} else if (q == 5) {
+		} else if (val == 5) {
 			PlayerPrefs.SetInt (AppLevelData.GRAPHICS_QUALITY_KEY, AppLevelData.QUALITY_HIGHEST_VALUE);
 			PlayerPrefs.Save ();
 			GraphicsTxt.text = "Highest";
@@ -137,20 +136,19 @@ public class SettingsScript : MonoBehaviour {
 		// A missing setting defaults to medium. A stored value that matches no constant leaves the
 		// slider and label unchanged.
 		int quality = PlayerPrefs.GetInt (AppLevelData.GRAPHICS_QUALITY_KEY, AppLevelData.QUALITY_MEDIUM_VALUE);
-		int q = quality;
-		if (q == AppLevelData.QUALITY_LOWEST_VALUE) {
+		if (quality == AppLevelData.QUALITY_LOWEST_VALUE) {
 			GraphicsTxt.text = "Lowest";
 			GraphicsSlider.value = 1f;
-		} else if (q == AppLevelData.QUALITY_LOW_VALUE) {
+		} else if (quality == AppLevelData.QUALITY_LOW_VALUE) {
 			GraphicsTxt.text = "Low";
 			GraphicsSlider.value = 2f;
-		} else if (q == AppLevelData.QUALITY_MEDIUM_VALUE) {
+		} else if (quality == AppLevelData.QUALITY_MEDIUM_VALUE) {
 			GraphicsTxt.text = "Medium";
 			GraphicsSlider.value = 3f;
-		} else if (q == AppLevelData.QUALITY_HIGH_VALUE) {
+		} else if (quality == AppLevelData.QUALITY_HIGH_VALUE) {
 			GraphicsTxt.text = "High";
 			GraphicsSlider.value = 4f;
-		} else if (q == AppLevelData.QUALITY_HIGHEST_VALUE) {
+		} else if (quality == AppLevelData.QUALITY_HIGHEST_VALUE) {
 			GraphicsTxt.text = "Highest";
 			GraphicsSlider.value = 5f;
 		}

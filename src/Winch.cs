@@ -69,13 +69,11 @@ public class Winch : MonoBehaviour
 			Camera[] cams = Camera.allCameras;
 
 			RaycastHit hit = new RaycastHit();
-			Ray ray = cams[0].ScreenPointToRay ((Vector3)touchPosition);
+			Ray ray = cams[0].ScreenPointToRay (touchPosition);
 
 			if (Physics.Raycast (ray, out hit)) {
 				if(!hit.transform.tag.Equals("SceneCollider")){
 					anchor = ((GameObject)Instantiate (AnchorObj, hit.point, Quaternion.identity)).transform;
-					float magN;
-					magN = Vector3.Distance (hit.transform.position, anchor.position);
 					lineRenderer.enabled = true;
 					// lastDistance is the rope length held while the winch is idle.
 					lastDistance = Vector3.Distance (anchor.position, transform.position);
@@ -87,7 +85,6 @@ public class Winch : MonoBehaviour
 	public virtual void SetPosistions()
 	{
 		RaycastHit hit = new RaycastHit();
-		Ray ray = new Ray();
 		Vector3 dir = new Vector3();
 
 		posLst [0] = transform.position;
