@@ -486,27 +486,27 @@ public class GamePlayGUI : MonoBehaviour, IDragHandler
 
 
                 // display pitch and roll values                  
-                float roll = mtransform.eulerAngles.x;
-                float pitch = mtransform.eulerAngles.z;
+                float pitch = mtransform.eulerAngles.x;
+                float roll = mtransform.eulerAngles.z;
 
               
                 // update steering and pitch/roll  
                 UISteeringImg.transform.rotation = Quaternion.Euler(0.0f, 0.0f, wheelAngle);
                 Quaternion pitchRotation = UIPitchImg.transform.rotation;
                 Vector3 pitchAngles = pitchRotation.eulerAngles;
-                pitchAngles.z = roll;
+                pitchAngles.z = pitch;
                 pitchRotation.eulerAngles = pitchAngles;
                 UIPitchImg.transform.rotation = pitchRotation;
                 Quaternion rollRotation = UIRollImg.transform.rotation;
                 Vector3 rollAngles = rollRotation.eulerAngles;
-                rollAngles.z = pitch;
+                rollAngles.z = roll;
                 rollRotation.eulerAngles = rollAngles;
                 UIRollImg.transform.rotation = rollRotation;
 
                 // Euler angles run from 0 to 360, so values above 200 are folded into a tilt
                 // magnitude: 350 becomes 10 and 90 stays 90. Reset is offered only when the
                 // vehicle is tilted by more than 75 degrees.
-                if (((pitch <= 200 ? pitch : 360 - pitch) <= 75))
+                if (((roll <= 200 ? roll : 360 - roll) <= 75))
                     UIResetBtn.interactable = false;
                 else
                     UIResetBtn.interactable = true;
@@ -522,11 +522,11 @@ public class GamePlayGUI : MonoBehaviour, IDragHandler
 					PitchSb.Length = 0;
 					// The displayed angles use the same fold, so a small lean either way shows as
 					// a small positive number.
-					PitchSb.Append(Mathf.Round(roll <= 200 ? roll : 360 - roll).ToString()).Append("°");
+					PitchSb.Append(Mathf.Round(pitch <= 200 ? pitch : 360 - pitch).ToString()).Append("°");
 					UIPitchTxt.text = PitchSb.ToString();
 
 					RollSb.Length = 0;
-					RollSb.Append(Mathf.Round(pitch <= 200 ? pitch : 360 - pitch).ToString()).Append("°");;
+					RollSb.Append(Mathf.Round(roll <= 200 ? roll : 360 - roll).ToString()).Append("°");;
 					UIRollTxt.text = RollSb.ToString();
                                    
 					TimeSb.Length = 0;
